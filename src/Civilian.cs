@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Civilian : MonoBehaviour {
 
-	public ExampleClass5 example5;
+	public carStop.ExampleClass5 example5;
 	private PlayerController gamObj;
 	private GameObject Dog;
 	/// <summary>

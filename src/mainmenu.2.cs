@@ -28,7 +28,7 @@ public class mainmenu : MonoBehaviour
 		audio.volume = 1 ;
 		// Kept so waitSeconds can switch back to the looping background track after a click.
 		defaultClip = audio.clip;
-		totalscore = PlayerPrefs.GetInt("Totalscore") ; 
+		totalscore = PlayerPrefs.GetInt("TotalScore") ; 
 		score.text = totalscore.ToString(); 
 		exitwind = exitwind.GetComponent<Canvas> ();
 		ratewind = ratewind.GetComponent <Canvas> ();
@@ -40,7 +40,7 @@ public class mainmenu : MonoBehaviour
 		exitbtn = exitbtn.GetComponent <Button> ();
 		exitwind.enabled = false ;
 		ratewind.enabled = false ;
-		// Clears the per-level score on each menu visit; Totalscore is left untouched.
+		// Clears the per-level score on each menu visit; TotalScore is left untouched.
 		PlayerPrefs.SetInt("Score",0);
 	}
 	void Play_ButtonClickSound() {

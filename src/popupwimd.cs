@@ -16,6 +16,8 @@ public class popupwimd : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Pause.enabled = false;
+		audio = GetComponent<AudioSource> ();
+		defaultClip = audio.clip;
 		allAds.chartboostAdsInter ();
 	}
 	
@@ -75,7 +77,10 @@ public class popupwimd : MonoBehaviour {
 
 	public void canvasok()
 	{
-
+		// The result sequence froze time, and WaitForAnimation waits in scaled time.
+		Time.timeScale = 1 ;
+		MarkLevelCompleted ();
+		StartCoroutine (WaitForAnimation ());
 	}
 
 
