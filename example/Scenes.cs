@@ -24,13 +24,19 @@ public static class Scenes
     static AudioClip Sound(string name) { return new AudioClip { name = name }; }
     static AnimationClip Clip(string name) { return new AnimationClip { name = name }; }
 
+    /// <summary>The looping background clip that the click sound gives way to.</summary>
+    static void Music(GameObject o, string clip)
+    {
+        var music = o.AddComponent<AudioSource>();
+        music.clip = Sound(clip);
+        music.loop = true;
+        music.Play();
+    }
+
     static void MainMenuScene()
     {
         var menu = With<mainmenu>("mainmenu");
-        var music = menu.gameObject.AddComponent<AudioSource>();
-        music.clip = Sound("menu music");
-        music.loop = true;
-        music.Play();
+        Music(menu.gameObject, "menu music");
         menu.sound_touch = Sound("click");
         menu.exitwind = With<Canvas>("exitwind");
         menu.ratewind = With<Canvas>("ratewind");
@@ -132,10 +138,7 @@ public static class Scenes
         for (int i = 0; i < 4; i++) dogs.germanshepherds[i] = Obj("dog" + i, 0, 0, 0, dogs.gameObject);
 
         var popup = With<popupwimd>("popup");
-        var music = popup.gameObject.AddComponent<AudioSource>();
-        music.clip = Sound("level music");
-        music.loop = true;
-        music.Play();
+        Music(popup.gameObject, "level music");
         popup.sound_touch = Sound("click");
         popup.Pause = With<Canvas>("Pause");
 
