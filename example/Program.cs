@@ -35,7 +35,10 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
         case "hit": Touch(player, arg, Engine.Collide); break;
         case "enter": Touch(player, arg, Engine.Trigger); break;
         case "show": Show(arg); break;
-        case "prefs": foreach (var p in PlayerPrefs.values) Console.WriteLine("  " + p.Key + " = " + p.Value); break;
+        case "prefs":
+            if (arg != "") PlayerPrefs.SetString(arg.Split(' ', 2)[0], arg.Split(' ', 2)[1]);
+            else foreach (var p in PlayerPrefs.values) Console.WriteLine("  " + p.Key + " = " + p.Value);
+            break;
         case "quit": Engine.quit = true; break;
         default: Console.WriteLine("unknown command " + words[0]); break;
     }
@@ -57,7 +60,7 @@ static void Hold(string key, int frames)
     Engine.Hold(key);
     for (int i = 0; i < frames; i++) Engine.Frame();
     Engine.Release(key);
-    Step();
+    Status();
 }
 
 static void Touch(GameObject player, string name, Action<GameObject, GameObject> deliver)
@@ -77,7 +80,7 @@ static void Show(string name)
     }
     Console.WriteLine("scene " + Engine.sceneName + " (" + Application.loadedLevel + "), timeScale " + Time.timeScale
         + ", volume " + AudioListener.volume + ", level " + MadLevel.currentLevelName + " (" + MadLevel.arguments + ")");
-    foreach (string drawn in GUI.drawn) Console.WriteLine("  gui " + drawn);
+    foreach (string drawn in GUI.drawn) Console.WriteLine("  gui " + drawn.Replace("\n", "\\n"));
     foreach (GameObject o in Engine.objects.Where(o => o.activeInHierarchy)) Console.WriteLine(Describe(o));
 }
 
