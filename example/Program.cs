@@ -22,8 +22,8 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
         case "load": Engine.Load(arg); Step(); break;
         case "level": MadLevel.LoadLevelByName(arg); Step(); break;
         case "frames": for (int i = int.Parse(arg); i > 0; i--) Engine.Frame(); Status(); break;
-        case "press": Hold(arg, 1); break;
-        case "hold": Hold(arg.Split(' ')[0], int.Parse(arg.Split(' ')[1])); break;
+        case "press": Engine.Hold(arg, 1); Status(); break;
+        case "hold": Engine.Hold(arg.Split(' ')[0], int.Parse(arg.Split(' ')[1])); Status(); break;
         case "click":
             string[] call = arg.Split(' ');
             Component script = Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Component>())
@@ -46,21 +46,13 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 
 static void Step()
 {
-    if (Engine.Frame()) Engine.Frame();
+    Engine.Step();
     Status();
 }
 
 static void Status()
 {
     Console.WriteLine("[" + Engine.sceneName + "] game time " + Engine.clock.ToString("0.00") + " s, timeScale " + Time.timeScale);
-}
-
-static void Hold(string key, int frames)
-{
-    Engine.Hold(key);
-    for (int i = 0; i < frames; i++) Engine.Frame();
-    Engine.Release(key);
-    Status();
 }
 
 static void Touch(GameObject player, string name, Action<GameObject, GameObject> deliver)

@@ -27,7 +27,7 @@ public class MainMenuSceneTests : SceneTest
         var audio = Find("mainmenu").GetComponent<AudioSource>();
         Engine.Call(Script<mainmenu>(), "play");
         Assert.True(audio.isPlaying && audio.clip.name == "click");
-        Step();
+        Engine.Step();
         Assert.True(Said("ad: AdMob interstitial asked for, none shown"));
         Assert.Equal("InAppPurchase", Engine.sceneName);
         Assert.True(Said("scene InAppPurchase is not in this project: loaded empty"));

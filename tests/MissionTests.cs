@@ -15,21 +15,13 @@ public class MissionTests : SceneTest
     static void Hit(string name)
     {
         Engine.Collide(Player(), Find(name));
-        Step();
+        Engine.Step();
     }
 
     static void Enter(string name)
     {
         Engine.Trigger(Player(), Find(name));
-        Step();
-    }
-
-    /// <summary>Holds the key for that many frames; the next frame sees it released.</summary>
-    static void Hold(string key, int frames)
-    {
-        Engine.Hold(key);
-        for (int i = 0; i < frames; i++) Engine.Frame();
-        Engine.Release(key);
+        Engine.Step();
     }
 
     [Fact]
@@ -86,7 +78,7 @@ public class MissionTests : SceneTest
         Assert.Equal(0, Speed("enemy15"));
         Assert.False(Active("enemy15 model"));
         Assert.True(PlayerController.stopPlayer);
-        Step();
+        Engine.Step();
         Assert.True(Active("ragdoll(Clone)") && Active("blood particles(Clone)"));
         Assert.Equal("2", Text("targettext"));
         Assert.All(new[] { "Screentext", "CongTotalscore", "Failtotalscore", "pauseTotalscoretext" }, t => Assert.Equal("150", Text(t)));
@@ -128,7 +120,7 @@ public class MissionTests : SceneTest
         Hit("enemy17");
         Engine.Collide(Player(), Find("enemy19"));
         Script<LevelManager>().Updatehealth(fuelLeft - Fuel() - 25);
-        Step();
+        Engine.Step();
         Assert.Equal(score, Text("Screentext"));
         Assert.Equal(int.Parse(score), PlayerPrefs.GetInt("TotalScore"));
         Assert.Equal(1, PlayerPrefs.GetInt("M1_completed"));
@@ -149,28 +141,28 @@ public class MissionTests : SceneTest
     {
         Level("M1");
         var player = Player().transform;
-        Hold("w", 50);
+        Engine.Hold("w", 50);
         Assert.InRange(player.position.z, 4.9, 5.1);
         Assert.Equal("run", Playing("player"));
-        Hold("s", 25);
+        Engine.Hold("s", 25);
         Assert.InRange(player.position.z, 2.4, 2.6);
-        Hold("d", 50);
-        Hold("w", 50);
+        Engine.Hold("d", 50);
+        Engine.Hold("w", 50);
         Assert.True(player.position.x > 0.5);
-        Hold("Jump", 1);
+        Engine.Hold("Jump", 1);
         Assert.Equal("jump", Playing("player"));
         Seconds(1.5);
-        Hold("Fire1", 1);
+        Engine.Hold("Fire1", 1);
         Assert.True(Playing("player") == "attack" && PlayerController.attack);
         Seconds(1.5);
-        Hold("Fire2", 1);
+        Engine.Hold("Fire2", 1);
         Assert.Equal("attack2", Playing("player"));
         Seconds(2.7);
-        Hold("t", 5);
+        Engine.Hold("t", 5);
         Assert.True(Playing("player") == "attack3" && PlayerController.attack3);
         PlayerController.stopPlayer = true;
         Vector3 before = player.position;
-        Hold("w", 20);
+        Engine.Hold("w", 20);
         Assert.Equal(before, player.position);
     }
 
@@ -178,12 +170,12 @@ public class MissionTests : SceneTest
     public void TheRunButtonTogglesWalkingAndLandSwitchesToTheWalkClip()
     {
         Level("M1");
-        Hold("Run", 1);
+        Engine.Hold("Run", 1);
         Enter("Land");
-        Hold("w", 2);
+        Engine.Hold("w", 2);
         Assert.Equal("walk", Playing("player"));
         Enter("Sea");
-        Hold("w", 2);
+        Engine.Hold("w", 2);
         Assert.Equal("run", Playing("player"));
     }
 

@@ -11,7 +11,7 @@ public class OnGuiMenuTests : SceneTest
     static void Gui(string label)
     {
         Engine.ClickGui(label);
-        Step();
+        Engine.Step();
         Engine.Frame();
     }
 

@@ -12,7 +12,7 @@ public class PopupTests : SceneTest
     {
         Engine.Call(Script<popupwimd>(), method);
         Assert.True(Audio().clip.name == "click" && Audio().isPlaying);
-        Step();
+        Engine.Step();
     }
 
     [Fact]
@@ -90,7 +90,7 @@ public class PopupTests : SceneTest
         try
         {
             Script<popupwimd>().LoadLevelSelectScreen();
-            Step();
+            Engine.Step();
         }
         finally { levels.Insert(0, screen); }
         Assert.True(Said("error: Cannot found level to get back to :-("));

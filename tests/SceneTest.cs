@@ -23,12 +23,6 @@ public abstract class SceneTest : IDisposable
         Assert.DoesNotContain(Engine.said, line => line.StartsWith("exception"));
     }
 
-    /// <summary>Runs a frame; when it ended with a scene load, one more so that the new scene starts.</summary>
-    protected static void Step()
-    {
-        if (Engine.Frame()) Engine.Frame();
-    }
-
     protected static void Load(string scene)
     {
         Engine.Load(scene);
@@ -38,7 +32,7 @@ public abstract class SceneTest : IDisposable
     protected static void Level(string name)
     {
         MadLevel.LoadLevelByName(name);
-        Step();
+        Engine.Step();
     }
 
     protected static void Seconds(double seconds)
@@ -49,7 +43,7 @@ public abstract class SceneTest : IDisposable
     protected static void Click<T>(string method) where T : Component
     {
         Engine.Call(Script<T>(), method);
-        Step();
+        Engine.Step();
     }
 
     protected static T Script<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }

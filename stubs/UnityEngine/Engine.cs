@@ -75,6 +75,12 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Runs a frame; when it ended with a scene load, one more, so that the new scene has started.</summary>
+        public static void Step()
+        {
+            if (Frame()) Frame();
+        }
+
         static List<MonoBehaviour> Scripts() { return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList(); }
 
         static void Pass(string method, Func<MonoBehaviour, bool> when)
@@ -109,6 +115,14 @@ namespace UnityEngine
         public static void Release(string key)
         {
             if (Input.held.Remove(key)) Input.up.Add(key);
+        }
+
+        /// <summary>Holds the key for that many frames; the next frame sees it released.</summary>
+        public static void Hold(string key, int frames)
+        {
+            Hold(key);
+            for (int i = 0; i < frames; i++) Frame();
+            Release(key);
         }
 
         /// <summary>The OnGUI button with this label returns true in the next pass.</summary>
