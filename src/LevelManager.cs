@@ -39,6 +39,7 @@ public class LevelManager : MonoBehaviour
     public bool DeleteBonusesAfterLevel;
 
     private bool completed = false;
+    private bool failed = false;
 
     public bool IncludeZeroLife;
     public bool EachLevelTheSameAmountOfLives;
@@ -227,13 +228,10 @@ public class LevelManager : MonoBehaviour
         Cam1.enabled = true;
         Cam2.enabled = false;
 
-        // totaltargets and totalTime copy targets and timeRemaining before either is set here, so
-        // they hold the values from before Start.
-        totaltargets = targets;
-        totalTime = timeRemaining;
         // Every mission starts with 200 seconds of fuel, which matches the 200 used to scale the
         // scrollbar in Update.
         timeRemaining = 200f;
+        totalTime = timeRemaining;
         Setscore();
         settargets();
         unisc = MainMenu.unisc;
@@ -628,6 +626,7 @@ public class LevelManager : MonoBehaviour
             enemy2[8].SetActive(true);
             enemy2[9].SetActive(true);
         }
+        totaltargets = targets;
     }
 
 
@@ -784,10 +783,10 @@ public class LevelManager : MonoBehaviour
         Setscore();
         settargets();
 
-        // While health stays at or below zero, this block runs every frame, sending Die and
-        // starting a new fail coroutine each time.
-        if (LevelManager.playerH <= 0)
+        // Health at or below zero sends Die and starts the fail sequence, once.
+        if (LevelManager.playerH <= 0 && !failed)
         {
+            failed = true;
             GameObject.FindGameObjectWithTag("Player").SendMessage("Die");
             StartCoroutine(WaitThreeSeconds());
 
@@ -846,7 +845,7 @@ public class LevelManager : MonoBehaviour
         }
 
 
-        // timeConsumed depends on totalTime, which Start copied before the 200 was set.
+        // timeConsumed is the fuel used since Start.
         timeConsumed = totalTime - timeRemaining;
 
         // Between 10 and 6 seconds of fuel left, a new warning coroutine starts every frame, so
@@ -859,10 +858,10 @@ public class LevelManager : MonoBehaviour
         }
 
 
-        // An empty tank restarts the fail coroutine and the fail clip every frame. Play_FailSound
-        // stops the clip first, so it keeps restarting.
-        if (timeRemaining <= 0)
+        // An empty tank starts the fail sequence and the fail clip once, unless the mission is won.
+        if (timeRemaining <= 0 && !failed && !completed)
         {
+            failed = true;
             StartCoroutine(WaitThreeSeconds());
 
 

@@ -253,7 +253,8 @@ public class PlayerController : MonoBehaviour {
 				StartCoroutine(AttackProcess3());
 			}
 			
-			if(CFInput.GetButton("Run")){	
+			// The run/walk toggle flips once a press, on the frame the button goes down.
+			if(CFInput.GetButtonDown("Run")){	
 				if(!walking){
 					walking=true;
 				}else{

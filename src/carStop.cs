@@ -120,7 +120,8 @@ public class carStop : MonoBehaviour
             var speed1 = example5.moveRef.speed;
             float speed2 = 8f;
             example5.moveRef.ChangeSpeed(speed2);
-            Play_Screeming();
+            // soundPlayed keeps the scream, or the hit sound, from restarting every frame.
+            if (!soundPlayed) Play_Screeming();
         }
     }
 
@@ -174,8 +175,10 @@ public class carStop : MonoBehaviour
     void OnCollisionEnter(Collision collision)
     {
         // Checking the root's tag lets a hit on any child collider of the player vehicle count.
-        if (collision.transform.root.CompareTag("Player"))
+        // isbzi lets an enemy be caught once, though it stays in the scene for a second more.
+        if (collision.transform.root.CompareTag("Player") && isbzi)
         {
+            isbzi = false;
             var speed1 = example5.moveRef.speed;
             float speed2 = 0f;
             // Stop the path movement before the enemy is swapped for a ragdoll.

@@ -192,9 +192,9 @@ public class mainmenu : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{ 
-		// While Escape is held, the rate popup is shown every frame; exit() runs only on the frame
+		// While Escape is held, the rate popup is shown every frame; exit() also runs on the frame
 		// of release.
-		if ( Input.GetKey(KeyCode.Escape) )  {
+		if ( Input.GetKey(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Escape) )  {
 			if (Input.GetKeyUp(KeyCode.Escape)) {
 				exit() ;
 			}

@@ -26,7 +26,7 @@ public class popupwimd : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			Pause.enabled =true;
-			// Freezing time pauses the level; resume, next and restart set it back to 1.
+			// Freezing time pauses the level; resume, next, restart and menu set it back to 1.
 			Time.timeScale = 0 ;
 		}		
 	}
@@ -97,6 +97,7 @@ public class popupwimd : MonoBehaviour {
 
 	public void menu()
 	{
+		Time.timeScale = 1 ;
 		Application.LoadLevel("Menu");
 		Play_ButtonClickSound () ; 
 

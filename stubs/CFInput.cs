@@ -12,4 +12,9 @@ public static class CFInput
     {
         return Input.GetButton(buttonName);
     }
+
+    public static bool GetButtonDown(string buttonName)
+    {
+        return Input.GetButtonDown(buttonName);
+    }
 }

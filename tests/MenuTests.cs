@@ -108,12 +108,16 @@ public class MainMenuSceneTests : SceneTest
     }
 
     [Fact]
-    public void HoldingEscapeShowsTheRatePopup()
+    public void HoldingEscapeShowsTheRatePopupAndReleasingItTheExitPopup()
     {
         Load("mainMenu");
         Engine.Hold("Escape");
         Engine.Frame();
         Engine.Frame();
         Assert.True(On("ratewind") && MainButtonsOff());
+        Assert.False(On("exitwind"));
+        Engine.Release("Escape");
+        Engine.Frame();
+        Assert.True(On("exitwind"));
     }
 }

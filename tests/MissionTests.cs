@@ -24,6 +24,14 @@ public class MissionTests : SceneTest
         Engine.Step();
     }
 
+    /// <summary>The fail sequence ran once, so none left waiting freezes time again after resume.</summary>
+    static void ResumeStaysUnfrozen()
+    {
+        Click<popupwimd>("resume");
+        Seconds(0.1);
+        Assert.Equal(1, Time.timeScale);
+    }
+
     [Fact]
     public void EachMissionSwitchesOnItsObjectsAndPutsThePlayerAtItsStart()
     {
@@ -67,6 +75,7 @@ public class MissionTests : SceneTest
         Assert.True(On("canvas1") && !On("canvas6"));
         Seconds(2);
         Assert.Equal(0, Time.timeScale);
+        ResumeStaysUnfrozen();
     }
 
     [Fact]
@@ -79,6 +88,7 @@ public class MissionTests : SceneTest
         Assert.False(Active("enemy15 model"));
         Assert.True(PlayerController.stopPlayer);
         Engine.Step();
+        Assert.Equal("enemy hit", Find("enemy15").GetComponent<AudioSource>().clip.name);
         Assert.True(Active("ragdoll(Clone)") && Active("blood particles(Clone)"));
         Assert.Equal("2", Text("targettext"));
         Assert.All(new[] { "Screentext", "CongTotalscore", "Failtotalscore", "pauseTotalscoretext" }, t => Assert.Equal("150", Text(t)));
@@ -108,11 +118,14 @@ public class MissionTests : SceneTest
         Assert.Equal(0, Time.timeScale);
     }
 
-    /// <summary>Each catch refuels 25 before the check, so the fuel is set through Updatehealth.</summary>
+    /// <summary>
+    /// Each catch refuels 25 before the check, so the fuel is set through Updatehealth. With 2 left
+    /// the tank empties before time freezes, and the won mission must not fail.
+    /// </summary>
     [Theory]
     [InlineData(30, "500")]
     [InlineData(20, "400")]
-    [InlineData(5, "300")]
+    [InlineData(2, "300")]
     public void TheBonusFallsWithTheFuelLeft(float fuelLeft, string score)
     {
         Level("M1");
@@ -124,6 +137,8 @@ public class MissionTests : SceneTest
         Assert.Equal(score, Text("Screentext"));
         Assert.Equal(int.Parse(score), PlayerPrefs.GetInt("TotalScore"));
         Assert.Equal(1, PlayerPrefs.GetInt("M1_completed"));
+        Seconds(4);
+        Assert.Equal("win", Player().GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]
@@ -170,7 +185,7 @@ public class MissionTests : SceneTest
     public void TheRunButtonTogglesWalkingAndLandSwitchesToTheWalkClip()
     {
         Level("M1");
-        Engine.Hold("Run", 1);
+        Engine.Hold("Run", 2); // one press held over two frames toggles once
         Enter("Land");
         Engine.Hold("w", 2);
         Assert.Equal("walk", Playing("player"));
@@ -206,6 +221,9 @@ public class MissionTests : SceneTest
         Assert.True(Playing("player") == "idle" && On("Cam2"));
         Seconds(1.5);
         Assert.True(On("canvas1"));
+        Seconds(1.5);
+        Assert.Equal(0, Time.timeScale);
+        ResumeStaysUnfrozen();
     }
 
     [Fact]

@@ -43,8 +43,9 @@ public class PopupTests : SceneTest
         Assert.True(Said("ad: Unity Ads / Leadbolt asked for, none shown"));
         Assert.True(Engine.sceneName == "levelscreen" && Time.timeScale == 1);
         Level("M2");
+        Time.timeScale = 0;
         Press("menu");
-        Assert.Equal("Menu", Engine.sceneName);
+        Assert.True(Engine.sceneName == "Menu" && Time.timeScale == 1);
     }
 
     [Fact]

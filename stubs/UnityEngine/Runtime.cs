@@ -23,6 +23,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return down.Contains(name); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
         public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
+        public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
     }
 
     /// <summary>Kept in memory for the run.</summary>
