@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 8: the "mainMenu" scene (mainmenu) and its popups.</summary>
+/// <summary>The "mainMenu" scene (mainmenu) and its popups.</summary>
 public class MainMenuSceneTests : SceneTest
 {
     static void ClickMenu(string method) { Click<mainmenu>(method); }

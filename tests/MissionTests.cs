@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 to 24: the mission scene, started as a level select icon starts it.</summary>
+/// <summary>The mission scene, started as a level select icon starts it.</summary>
 public class MissionTests : SceneTest
 {
     static GameObject Player() { return Find("player"); }

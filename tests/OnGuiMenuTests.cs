@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 to 11: the OnGUI menu (MainMenu) in the "Menu" scene.</summary>
+/// <summary>The OnGUI menu (MainMenu) in the "Menu" scene.</summary>
 public class OnGuiMenuTests : SceneTest
 {
     static string[] Buttons() { return GUI.drawn.Where(d => d.StartsWith("button ")).Select(d => d.Substring(7)).ToArray(); }

@@ -3,7 +3,7 @@ using MadLevelManager;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 25 to 28: the pause and result popup (popupwimd) in the mission scene.</summary>
+/// <summary>The pause and result popup (popupwimd) in the mission scene.</summary>
 public class PopupTests : SceneTest
 {
     static AudioSource Audio() { return Find("popup").GetComponent<AudioSource>(); }
