@@ -123,14 +123,14 @@ public class PlayerController : MonoBehaviour {
 					going=true;
 					if(!walking&&!attack&&!attack2&&!attack3){
 						if(!jumping) {
-							((Transform) transform).GetComponent<Animation>().clip = runAnimation;
-							((Transform) transform).GetComponent<Animation>().Play();
+							transform.GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().Play();
 						}
 						transform.Translate(0, 0, runSpeed*Time.deltaTime);
 					}else{
 						if(!jumping&&!attack&&!attack2&&!attack3){
-                            if (useWalkAnimation) ((Transform) transform).GetComponent<Animation>().clip = walkAnimation; else ((Transform) transform).GetComponent<Animation>().clip = runAnimation;
-							((Transform) transform).GetComponent<Animation>().Play();
+                            if (useWalkAnimation) transform.GetComponent<Animation>().clip = walkAnimation; else transform.GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().Play();
 						}
 						transform.Translate(0, 0, walkSpeed*Time.deltaTime);
 					}
@@ -140,14 +140,14 @@ public class PlayerController : MonoBehaviour {
 					going=true;
 					if(!walking&&!attack&&!attack2&&!attack3){
 						if(!jumping) {
-							((Transform) transform).GetComponent<Animation>().clip = runAnimation;
-							((Transform) transform).GetComponent<Animation>().Play();
+							transform.GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().Play();
 						}
 						transform.Translate(0, 0, -runSpeed*Time.deltaTime);
 					}else{
 						if(!jumping&&!attack&&!attack2&&!attack3){
-                            if (useWalkAnimation) ((Transform) transform).GetComponent<Animation>().clip = walkAnimation; else ((Transform) transform).GetComponent<Animation>().clip = runAnimation;
-							((Transform) transform).GetComponent<Animation>().Play();
+                            if (useWalkAnimation) transform.GetComponent<Animation>().clip = walkAnimation; else transform.GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().Play();
 						}
 						transform.Translate(0, 0, -walkSpeed*Time.deltaTime);
 					}
@@ -165,17 +165,17 @@ public class PlayerController : MonoBehaviour {
 								int anim = randIdle.Next(2);
 								if(anim==0){
 									chosenIdle=true;
-									((Transform) transform).GetComponent<Animation>().clip = idleAnimation;
-									((Transform) transform).GetComponent<Animation>().Play();
+									transform.GetComponent<Animation>().clip = idleAnimation;
+									transform.GetComponent<Animation>().Play();
 								}else{
 									chosenIdle=true;
-									((Transform) transform).GetComponent<Animation>().clip = idleAnimation2;
-									((Transform) transform).GetComponent<Animation>().Play();
+									transform.GetComponent<Animation>().clip = idleAnimation2;
+									transform.GetComponent<Animation>().Play();
 								}
 							}	
 						}else{
-							((Transform) transform).GetComponent<Animation>().clip = idleAnimation;
-							((Transform) transform).GetComponent<Animation>().Play();
+							transform.GetComponent<Animation>().clip = idleAnimation;
+							transform.GetComponent<Animation>().Play();
 						}
 					}
 					
@@ -187,13 +187,13 @@ public class PlayerController : MonoBehaviour {
 					chosenIdle=false;
 					if(!jumping&&!attack&&!attack2&&!attack3){
 						if(useWalkAnimation&&walking){
-							((Transform) transform).GetComponent<Animation>().clip = walkAnimation;
+							transform.GetComponent<Animation>().clip = walkAnimation;
 						}else if(going){
-							((Transform) transform).GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().clip = runAnimation;
 						}else{
-							((Transform) transform).GetComponent<Animation>().clip = walkAnimation;
+							transform.GetComponent<Animation>().clip = walkAnimation;
 						}
-						((Transform) transform).GetComponent<Animation>().Play();
+						transform.GetComponent<Animation>().Play();
 					}
 					// turnAnglePerSec is degrees per second: 80 at 60 fps is about 1.33 degrees
 					// per frame.
@@ -206,13 +206,13 @@ public class PlayerController : MonoBehaviour {
 					chosenIdle=false;
 					if(!jumping&&!attack&&!attack2&&!attack3){
 						if(useWalkAnimation&&walking){
-							((Transform) transform).GetComponent<Animation>().clip = walkAnimation;
+							transform.GetComponent<Animation>().clip = walkAnimation;
 						}else if(going){
-							((Transform) transform).GetComponent<Animation>().clip = runAnimation;
+							transform.GetComponent<Animation>().clip = runAnimation;
 						}else{
-							((Transform) transform).GetComponent<Animation>().clip = walkAnimation;
+							transform.GetComponent<Animation>().clip = walkAnimation;
 						}
-						((Transform) transform).GetComponent<Animation>().Play();
+						transform.GetComponent<Animation>().Play();
 					}
 					transform.Rotate(0, turnAnglePerSec*Time.deltaTime, 0);
 				}else{
@@ -223,8 +223,8 @@ public class PlayerController : MonoBehaviour {
 			
 			if(CFInput.GetButton("Jump")&&!attack&&!attack2&&!attack3&&!jumping){	
 				chosenIdle=false;
-				((Transform) transform).GetComponent<Animation>().clip = jumpAnimation;
-				((Transform) transform).GetComponent<Animation>().Play();
+				transform.GetComponent<Animation>().clip = jumpAnimation;
+				transform.GetComponent<Animation>().Play();
 				StartCoroutine(JumpProcess());
 			}
 			
@@ -232,15 +232,15 @@ public class PlayerController : MonoBehaviour {
 			// until its coroutine clears it after its timeOfAttack.
 			if(CFInput.GetButton("Fire1")&&!attack&&!attack2&&!attack3){	
 				chosenIdle=false;
-				((Transform) transform).GetComponent<Animation>().clip = attackAnimation;
-				((Transform) transform).GetComponent<Animation>().Play();
+				transform.GetComponent<Animation>().clip = attackAnimation;
+				transform.GetComponent<Animation>().Play();
 				StartCoroutine(AttackProcess());
 			}
 			
 			if(CFInput.GetButton("Fire2")&&!attack&&!attack2&&!attack3&&useAtack2){	
 				chosenIdle=false;
-				((Transform) transform).GetComponent<Animation>().clip = attackAnimation2;
-				((Transform) transform).GetComponent<Animation>().Play();
+				transform.GetComponent<Animation>().clip = attackAnimation2;
+				transform.GetComponent<Animation>().Play();
 				StartCoroutine(AttackProcess2());
 			}
 			
@@ -248,8 +248,8 @@ public class PlayerController : MonoBehaviour {
 			// goes down.
 			if(Input.GetKeyDown(attack3Key)&&!attack&&!attack2&&!attack3&&useAtack3){	
 				chosenIdle=false;
-				((Transform) transform).GetComponent<Animation>().clip = attackAnimation3;
-				((Transform) transform).GetComponent<Animation>().Play();
+				transform.GetComponent<Animation>().clip = attackAnimation3;
+				transform.GetComponent<Animation>().Play();
 				StartCoroutine(AttackProcess3());
 			}
 			
