@@ -47,9 +47,7 @@ public class Civilian : MonoBehaviour {
 		// once.
 		if (dist < 2 && !falseColl)
 		{
-			float tempSpeed = example5.moveRef.speed;
-			float dynamicSpeed = 0;
-			example5.moveRef.ChangeSpeed(dynamicSpeed);
+			example5.moveRef.ChangeSpeed(0);
 
 			anim.Play("HandsUp"); //play the "HandsUp" animation as defined by the user in the inspector
 			if(!leftprisons)

@@ -721,7 +721,6 @@ public class LevelManager : MonoBehaviour
         CongLevelscore.text = (congscore).ToString();
 
 
-        Canvas myC = Canvases[4].GetComponent<Canvas>();
         StartCoroutine(YouGotScore());
 
     }
@@ -852,7 +851,6 @@ public class LevelManager : MonoBehaviour
         // the warning canvas stays on until about 3 seconds after the window closes.
         if ((timeRemaining < 10) && (timeRemaining > 6))
         {
-            Canvas myC = Canvases[5].GetComponent<Canvas>();
             StartCoroutine(TimeRunningOut());
 
         }

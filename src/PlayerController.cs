@@ -162,8 +162,7 @@ public class PlayerController : MonoBehaviour {
 							// turn, jump or attack clears it so the next idle picks again. Without
 							// idle 2, idle is replayed every frame.
 							if(!chosenIdle){
-								int anim = randIdle.Next(2);
-								if(anim==0){
+								if(randIdle.Next(2)==0){
 									chosenIdle=true;
 									transform.GetComponent<Animation>().clip = idleAnimation;
 									transform.GetComponent<Animation>().Play();

@@ -87,7 +87,6 @@ public class carStop : MonoBehaviour
     /// </summary>
     IEnumerator enemydead()
     {
-        LevelManager lvl = FindObjectOfType(typeof(LevelManager)) as LevelManager;
         Objectwithanim.SetActive(false);
         Instantiate(Ragdoll, EnemyPlayer.transform.position, EnemyPlayer.transform.rotation);
         Instantiate(lvl.blodParticles, blood.transform.position, blood.transform.rotation);
@@ -107,9 +106,7 @@ public class carStop : MonoBehaviour
         if (dist > 40)
         {
             anim.Play("Walk");
-            var speed1 = example5.moveRef.speed;
-            float speed2 = 4f;
-            example5.moveRef.ChangeSpeed(speed2);
+            example5.moveRef.ChangeSpeed(4f);
 
         }
 
@@ -117,17 +114,10 @@ public class carStop : MonoBehaviour
         if (dist <= 20 && dist > 10)
         {
             anim.Play("Run");
-            var speed1 = example5.moveRef.speed;
-            float speed2 = 8f;
-            example5.moveRef.ChangeSpeed(speed2);
+            example5.moveRef.ChangeSpeed(8f);
             // soundPlayed keeps the scream, or the hit sound, from restarting every frame.
             if (!soundPlayed) Play_Screeming();
         }
-    }
-
-    void FixedUpdate()
-    {
-        failed = failed;
     }
 
     [System.Serializable]
@@ -179,10 +169,8 @@ public class carStop : MonoBehaviour
         if (collision.transform.root.CompareTag("Player") && isbzi)
         {
             isbzi = false;
-            var speed1 = example5.moveRef.speed;
-            float speed2 = 0f;
             // Stop the path movement before the enemy is swapped for a ragdoll.
-            example5.moveRef.ChangeSpeed(speed2);
+            example5.moveRef.ChangeSpeed(0f);
             StartCoroutine(enemydead());
             // Each hit changes health by 25, targets by 1 and score by 100.
             lvl.Updatehealth(25f);
