@@ -164,7 +164,7 @@ public class LevelManager : MonoBehaviour
     }
 
 
-    void Play_Screeming()
+    void Play_WinSound()
     {
         GetComponent<AudioSource>().Stop();
         if (!GetComponent<AudioSource>().isPlaying)
@@ -194,9 +194,9 @@ public class LevelManager : MonoBehaviour
     /// reaching exactly 0; a count that overshoots to a negative value never matches the completion
     /// checks in Update.
     /// </summary>
-    public void UpdateTarget(int targt)
+    public void UpdateTarget(int count)
     {
-        targets = targets - targt;
+        targets = targets - count;
     }
 
     public void settargets()
@@ -206,13 +206,13 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this refuels: the amount is added to timeRemaining, the fuel clock, not to
-    /// playerH. Nothing caps the sum, so it can go above 200.
+    /// The amount is added to timeRemaining, the fuel clock. Nothing caps the sum, so it can go
+    /// above 200.
     /// </summary>
-    public void Updatehealth(float helth)
+    public void UpdateFuel(float amount)
     {
 
-        timeRemaining = timeRemaining + helth;
+        timeRemaining = timeRemaining + amount;
     }
 
 
@@ -707,12 +707,12 @@ public class LevelManager : MonoBehaviour
     /// The same points go into three per-screen level tallies and into the running total, so the
     /// pause, win and fail canvases all agree.
     /// </summary>
-    public void UpdateScr(int scr)
+    public void UpdateScore(int points)
     {
-        pausescore = pausescore + scr;
-        congscore = congscore + scr;
-        failscore = failscore + scr;
-        prevScore = prevScore + scr;
+        pausescore = pausescore + points;
+        congscore = congscore + points;
+        failscore = failscore + points;
+        prevScore = prevScore + points;
 
         scorePoints = prevScore;
         Screentext.text = prevScore.ToString();
@@ -726,11 +726,11 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This is the fail sequence: it switches to the second camera, shows the fail canvas after 3
+    /// Switches to the second camera, shows the fail canvas after 3
     /// seconds, then freezes time 2 seconds later. Once timeScale is 0, these waits stop advancing
     /// until timeScale is set back above 0.
     /// </summary>
-    IEnumerator WaitThreeSeconds()
+    IEnumerator FailSequence()
     {
         Cam1.enabled = false;
         Cam2.enabled = true;
@@ -742,10 +742,9 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This is the win sequence: it shows the win canvas 2 seconds after the camera switch, then
-    /// freezes time.
+    /// Shows the win canvas 2 seconds after the camera switch, then freezes time.
     /// </summary>
-    IEnumerator WaitTwoSeconds()
+    IEnumerator WinSequence()
     {
         Cam1.enabled = false;
         Cam2.enabled = true;
@@ -787,7 +786,7 @@ public class LevelManager : MonoBehaviour
         {
             failed = true;
             GameObject.FindGameObjectWithTag("Player").SendMessage("Die");
-            StartCoroutine(WaitThreeSeconds());
+            StartCoroutine(FailSequence());
 
         }
         if (timeRemaining > 0)
@@ -803,9 +802,9 @@ public class LevelManager : MonoBehaviour
         // above 40 gives 300, 25 to 40 gives 200, 10 to 25 gives 100, and 10 or less gives none.
         if ((timeRemaining > 40) && (targets == 0) && isBusy)
         {
-            UpdateScr(300);
-            Play_Screeming();
-            StartCoroutine(WaitTwoSeconds());
+            UpdateScore(300);
+            Play_WinSound();
+            StartCoroutine(WinSequence());
             MarkLevelCompleted(); isBusy = false;
 
 
@@ -815,9 +814,9 @@ public class LevelManager : MonoBehaviour
         else if ((timeRemaining <= 40) && (timeRemaining > 25) && (targets == 0) && isBusy)
         {
 
-            UpdateScr(200);
-            Play_Screeming();
-            StartCoroutine(WaitTwoSeconds());
+            UpdateScore(200);
+            Play_WinSound();
+            StartCoroutine(WinSequence());
             MarkLevelCompleted();
             isBusy = false;
         }
@@ -825,9 +824,9 @@ public class LevelManager : MonoBehaviour
         else if ((timeRemaining <= 25) && (timeRemaining > 10) && (targets == 0) && isBusy)
         {
 
-            UpdateScr(100);
-            Play_Screeming();
-            StartCoroutine(WaitTwoSeconds());
+            UpdateScore(100);
+            Play_WinSound();
+            StartCoroutine(WinSequence());
             MarkLevelCompleted();
             isBusy = false;
         }
@@ -837,8 +836,8 @@ public class LevelManager : MonoBehaviour
         else if ((targets == 0) && isBusy)
         {
 
-            Play_Screeming();
-            StartCoroutine(WaitTwoSeconds());
+            Play_WinSound();
+            StartCoroutine(WinSequence());
             MarkLevelCompleted();
             isBusy = false;
         }
@@ -860,7 +859,7 @@ public class LevelManager : MonoBehaviour
         if (timeRemaining <= 0 && !failed && !completed)
         {
             failed = true;
-            StartCoroutine(WaitThreeSeconds());
+            StartCoroutine(FailSequence());
 
 
             Play_FailSound();

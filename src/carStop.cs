@@ -172,10 +172,10 @@ public class carStop : MonoBehaviour
             // Stop the path movement before the enemy is swapped for a ragdoll.
             example5.moveRef.ChangeSpeed(0f);
             StartCoroutine(enemydead());
-            // Each hit changes health by 25, targets by 1 and score by 100.
-            lvl.Updatehealth(25f);
+            // Each hit changes fuel by 25, targets by 1 and score by 100.
+            lvl.UpdateFuel(25f);
             lvl.UpdateTarget(1);
-            lvl.UpdateScr(100);
+            lvl.UpdateScore(100);
             Play_FailSound();
             PlayerController.stopPlayer = true;
 

@@ -119,7 +119,7 @@ public class MissionTests : SceneTest
     }
 
     /// <summary>
-    /// Each catch refuels 25 before the check, so the fuel is set through Updatehealth. With 2 left
+    /// Each catch refuels 25 before the check, so the fuel is set through UpdateFuel. With 2 left
     /// the tank empties before time freezes, and the won mission must not fail.
     /// </summary>
     [Theory]
@@ -132,7 +132,7 @@ public class MissionTests : SceneTest
         Hit("enemy15");
         Hit("enemy17");
         Engine.Collide(Player(), Find("enemy19"));
-        Script<LevelManager>().Updatehealth(fuelLeft - Fuel() - 25);
+        Script<LevelManager>().UpdateFuel(fuelLeft - Fuel() - 25);
         Engine.Step();
         Assert.Equal(score, Text("Screentext"));
         Assert.Equal(int.Parse(score), PlayerPrefs.GetInt("TotalScore"));
