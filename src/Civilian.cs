@@ -4,7 +4,7 @@ using UnityEngine;
 public class Civilian : MonoBehaviour {
 
 	public carStop.ExampleClass5 example5;
-	private PlayerController gamObj;
+	private PlayerController player;
 	private GameObject Dog;
 	/// <summary>
 	/// Static, so every Civilian overwrites this one value each frame.
@@ -20,7 +20,7 @@ public class Civilian : MonoBehaviour {
 	void  Start ()
 	{
 		anim = GetComponent<Animation>(); //makes the animation component available to this script
-		gamObj =  (PlayerController) FindObjectOfType ( typeof(PlayerController) );
+		player =  (PlayerController) FindObjectOfType ( typeof(PlayerController) );
 
 	}
 	

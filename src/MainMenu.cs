@@ -154,10 +154,10 @@ public class MainMenu : MonoBehaviour {
 
             // The unlocked levels are read as one string, with scene names separated by ';'. Empty
             // pieces, such as the one after a trailing ';', are skipped.
-            string levls = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
-            if (levls.Length > 0)
+            string levels = PlayerPrefs.GetString(unisc + "_lvls", string.Empty);
+            if (levels.Length > 0)
             {
-                string[] arr = levls.Split(';');
+                string[] arr = levels.Split(';');
                 foreach (string lvl in arr)
                 {
                     if (lvl != string.Empty)

@@ -7,13 +7,13 @@ public class carStop : MonoBehaviour
     SWS.minimalMove minimove;
 
     public Canvas failWind;
-    PlayerController gamObj;
+    PlayerController player;
     LevelManager lvl;
 
 
     public static float dist;
     Transform target;
-    bool isbzi = true;
+    bool catchable = true;
 
     public AudioClip sound_fail;
     public AudioClip soundScreeming;
@@ -33,13 +33,13 @@ public class carStop : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        isbzi = true;
+        catchable = true;
         failWind = failWind.GetComponent<Canvas>();
         soundPlayed = false;
 
         anim = GetComponent<Animation>();
 
-        gamObj = FindObjectOfType(typeof(PlayerController)) as PlayerController;
+        player = FindObjectOfType(typeof(PlayerController)) as PlayerController;
         lvl = FindObjectOfType(typeof(LevelManager)) as LevelManager;
 
         target = GameObject.FindGameObjectWithTag("Player").transform;
@@ -165,10 +165,10 @@ public class carStop : MonoBehaviour
     void OnCollisionEnter(Collision collision)
     {
         // Checking the root's tag lets a hit on any child collider of the player vehicle count.
-        // isbzi lets an enemy be caught once, though it stays in the scene for a second more.
-        if (collision.transform.root.CompareTag("Player") && isbzi)
+        // catchable lets an enemy be caught once, though it stays in the scene for a second more.
+        if (collision.transform.root.CompareTag("Player") && catchable)
         {
-            isbzi = false;
+            catchable = false;
             // Stop the path movement before the enemy is swapped for a ragdoll.
             example5.moveRef.ChangeSpeed(0f);
             StartCoroutine(enemydead());
