@@ -228,8 +228,7 @@ public class LevelManager : MonoBehaviour
         Cam1.enabled = true;
         Cam2.enabled = false;
 
-        // Every mission starts with 200 seconds of fuel, which matches the 200 used to scale the
-        // scrollbar in Update.
+        // Every mission starts with 200 seconds of fuel, which Update shows as a full scrollbar.
         timeRemaining = 200f;
         totalTime = timeRemaining;
         Setscore();
@@ -792,7 +791,7 @@ public class LevelManager : MonoBehaviour
         if (timeRemaining > 0)
         {
             timeRemaining -= Time.deltaTime;
-            fuel.size = timeRemaining / 200f;
+            fuel.size = timeRemaining / totalTime;
         }
 
 
