@@ -725,9 +725,9 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches to the second camera, shows the fail canvas after 3
-    /// seconds, then freezes time 2 seconds later. Once timeScale is 0, these waits stop advancing
-    /// until timeScale is set back above 0.
+    /// Switches to the second camera, shows the fail canvas after 3 seconds, then freezes time 2
+    /// seconds later. Once timeScale is 0, these waits stop advancing until timeScale is set back
+    /// above 0.
     /// </summary>
     IEnumerator FailSequence()
     {
